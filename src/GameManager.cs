@@ -401,6 +401,7 @@ public class GameManager : MonoBehaviour {
 	public void Pause_Hide()
 	{
 		// timeScale must be restored before the tween-out, or the tween could not advance.
+		CancelInvoke("DelayAfter");
 		Time.timeScale=1;
 		Pause_UI.GetComponent<PageAnimHandler>().Call_TweenOut();
 		Conrols_UI.SetActive(true);

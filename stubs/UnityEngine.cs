@@ -53,6 +53,7 @@ namespace UnityEngine {
 		internal bool awoken, started;
 		public static void print(object message) { Debug.Log(message); }
 		public void Invoke(string method, float time) { PlayerLoop.invokes.Add((this, method, Time.time+time)); }
+		public void CancelInvoke(string method) { PlayerLoop.invokes.RemoveAll(i => i.target==this && i.method==method); }
 	}
 	public static class PlayerLoop {
 		internal static List<(MonoBehaviour target, string method, float due)> invokes=new List<(MonoBehaviour, string, float)>();

@@ -173,6 +173,11 @@ public class GameSceneTests {
 		Assert.Equal((true, 1f, 1f), (gm.Conrols_UI.activeSelf, AudioListener.volume, Time.timeScale));
 		PlayerLoop.Play(0.6f);
 		Assert.False(gm.Pause_UI.activeSelf);
+		gm.Pause_Show();
+		PlayerLoop.Play(1);
+		gm.Pause_Hide();
+		PlayerLoop.Play(1);
+		Assert.Equal((true, 1f, 1f), (gm.Conrols_UI.activeSelf, AudioListener.volume, Time.timeScale));
 	}
 
 	[Theory]
