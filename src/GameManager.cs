@@ -400,8 +400,8 @@ public class GameManager : MonoBehaviour {
 	}
 	public void Pause_Hide()
 	{
-		// timeScale must be restored before the tween-out, or the tween could not advance.
 		CancelInvoke("DelayAfter");
+		// timeScale must be restored before the tween-out, or the tween could not advance.
 		Time.timeScale=1;
 		Pause_UI.GetComponent<PageAnimHandler>().Call_TweenOut();
 		Conrols_UI.SetActive(true);
