@@ -136,8 +136,8 @@ public class GameManager : MonoBehaviour {
 		// selections are 1-based. Character 2 with bike 3 gives (2-1)*10+3 = 13, which is prefab
 		// index 12.
 		int value=(StaticVariables.my_charactedSelected-1)*NO_OF_VEHICLES+StaticVariables.my_bikeSelected;
-			GameObject _sb = (GameObject)Instantiate(PlayerVehicle[value-1], DummyBikes[StaticVariables.my_bikeSelected-1].transform.position, Quaternion.identity);
-		_sb.transform.rotation=DummyBikes[StaticVariables.my_bikeSelected-1].transform.rotation;
+			GameObject spawnedBike = (GameObject)Instantiate(PlayerVehicle[value-1], DummyBikes[StaticVariables.my_bikeSelected-1].transform.position, Quaternion.identity);
+		spawnedBike.transform.rotation=DummyBikes[StaticVariables.my_bikeSelected-1].transform.rotation;
 		// Scaling the dummy bike to zero hides it and disabling its collider keeps it from
 		// blocking the spawned bike, which takes its exact position and rotation.
 		DummyBikes[StaticVariables.my_bikeSelected-1].transform.localScale = new Vector3 (0f, 0f, 0f);
@@ -333,45 +333,45 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public void CheckAch_Unlock()
 	{
-		char[] Unlksd;
+		char[] unlockedBikes;
 		// Each char is one bike's unlock state, and '1' means unlocked. The string must be at
 		// least 10 chars long, or indexing below throws.
-		Unlksd=PlayerPrefs.GetString(StaticVariables.TotalUnlocked_Bike).ToCharArray();
+		unlockedBikes=PlayerPrefs.GetString(StaticVariables.TotalUnlocked_Bike).ToCharArray();
 		// Achievement 1 is tied to PresentLevel 1, so it triggers on the first round after the
 		// level wraps to 0.
 		if(PresentLevel==1)
 		{
 			PlayGameServicesHandler.Instance.UnlockAchievement(1);
 		}
-		if(Unlksd[2]=='1')
+		if(unlockedBikes[2]=='1')
 		{
 			PlayGameServicesHandler.Instance.UnlockAchievement(2);
 		}
-		if(Unlksd[3]=='1')
+		if(unlockedBikes[3]=='1')
 		{
 			PlayGameServicesHandler.Instance.UnlockAchievement(3);
 		}
-		if(Unlksd[4]=='1')
+		if(unlockedBikes[4]=='1')
 		{
 			PlayGameServicesHandler.Instance.UnlockAchievement(4);
 		}
-		if(Unlksd[5]=='1')
+		if(unlockedBikes[5]=='1')
 		{
 			PlayGameServicesHandler.Instance.UnlockAchievement(5);
 		}
-		if(Unlksd[6]=='1')
+		if(unlockedBikes[6]=='1')
 		{
 			PlayGameServicesHandler.Instance.UnlockAchievement(6);
 		}
-		if(Unlksd[7]=='1')
+		if(unlockedBikes[7]=='1')
 		{
 			PlayGameServicesHandler.Instance.UnlockAchievement(7);
 		}
-		if(Unlksd[8]=='1')
+		if(unlockedBikes[8]=='1')
 		{
 			PlayGameServicesHandler.Instance.UnlockAchievement(8);
 		}
-		if(Unlksd[9]=='1')
+		if(unlockedBikes[9]=='1')
 		{
 			PlayGameServicesHandler.Instance.UnlockAchievement(9);
 		}
