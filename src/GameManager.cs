@@ -41,9 +41,9 @@ public class GameManager : MonoBehaviour {
 	void Awake () {
 		Instance=this;
 		PlayArea_UI.gameObject.SetActive(false);
-		Conrols_UI.gameObject.SetActive(false);
-		RainParticle.gameObject.SetActive(false);
-		SnowParticle.gameObject.SetActive(false);
+		Conrols_UI.SetActive(false);
+		RainParticle.SetActive(false);
+		SnowParticle.SetActive(false);
 	}
 
 	void Start()
@@ -151,7 +151,7 @@ public class GameManager : MonoBehaviour {
 
 	void Show_Controls()
 	{
-		Conrols_UI.gameObject.SetActive(true);
+		Conrols_UI.SetActive(true);
 	}
 
 	/// <summary>

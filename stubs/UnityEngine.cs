@@ -26,7 +26,6 @@ namespace UnityEngine {
 		public List<Component> components=new List<Component>();
 		public bool activeSelf=true;
 		public Transform transform;
-		public GameObject gameObject { get { return this; } }
 		public GameObject(string name) { this.name=name; All.Add(this); transform=AddComponent<Transform>(); }
 		public void SetActive(bool value) { activeSelf=value; }
 		public T AddComponent<T>() where T : Component, new() { T c=new T { gameObject=this }; components.Add(c); return c; }
