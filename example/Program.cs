@@ -26,8 +26,8 @@ public static class Program {
 		Application.loadedLevelName="GameScene";
 		GameManager gm=Make<GameManager>("GameManager");
 		gm.PlayerVehicle=Enumerable.Range(1, 20).Select(i => Make<BikeControl>("PlayerBike"+i, false).gameObject).ToArray();
-		gm.DummyBikes=new GameObject[10];
-		for (int i=0; i<10; i++) {
+		gm.DummyBikes=new GameObject[GameManager.NO_OF_VEHICLES];
+		for (int i=0; i<GameManager.NO_OF_VEHICLES; i++) {
 			gm.DummyBikes[i]=Make<BoxCollider>("DummyBike"+(i+1)).gameObject;
 			gm.DummyBikes[i].transform.position=new Vector3(i*4, 0, 8);
 			gm.DummyBikes[i].transform.rotation=new Quaternion { y=0.1f*i, w=1 };

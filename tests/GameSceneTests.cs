@@ -45,7 +45,7 @@ public class GameSceneTests {
 		for (int round=0; round<12; round++) {
 			int level=GameManager.PresentLevel, ramp=GameManager.Ramp_Count;
 			GameManager next=Program.LoadGameScene();
-			Assert.Equal((level+1)%10, GameManager.PresentLevel);
+			Assert.Equal((level+1)%GameManager.NO_OF_VEHICLES, GameManager.PresentLevel);
 			Assert.Equal(new[] { next.Ramps[ramp] }, next.Ramps.Where(r => r.activeSelf));
 			Assert.Equal(new[] { next.Environments[next.ThemeValue] }, next.Environments.Where(e => e.activeSelf));
 			Assert.Equal(next.ThemeValue==2, next.SnowParticle.activeSelf);
@@ -204,7 +204,7 @@ public class GameSceneTests {
 		System.Console.SetIn(new StringReader("LoadLoadingPageToGame_FromGame\n"));
 		Program.Main(new[] { "2", "3" });
 		var rounds=Regex.Matches(log.ToString(), @"round start: level (\d+),.* Ramp(\d)").Select(m => (int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value))).ToList();
-		Assert.Equal((rounds[1].Item1+1)%10, rounds[2].Item1);
+		Assert.Equal((rounds[1].Item1+1)%GameManager.NO_OF_VEHICLES, rounds[2].Item1);
 		Assert.Equal((rounds[1].Item2+1)%3, rounds[2].Item2);
 	}
 }
